@@ -295,6 +295,7 @@ public class gamemanager : MonoBehaviour
     public void menu_principal()
     {
         SceneManager.LoadScene("inici_joc");
+        Time.timeScale = 1;
     }
 
     void MostrarGameOver()
@@ -365,7 +366,7 @@ public class gamemanager : MonoBehaviour
             usosMillora1--;
             Jugador.tempsDeRecarrega -= 0.5f;
         }
-        if (usosMillora1 < 0)
+        else if (usosMillora1 < 0)
         {
         Jugador.tempsDeRecarrega -= 0.1f;
         }
