@@ -37,11 +37,12 @@ while (!Host.quit && (linia = Console.ReadLine()) != null)
                 break;
             case "choose":
                 TMP_Dropdown llista = UnityEngine.Object.FindObjectOfType<TMP_Dropdown>();
-                if (llista == null) Console.WriteLine("No dropdown is on screen");
+                int opcio = int.Parse(arg);
+                if (llista == null || opcio < 0 || opcio >= llista.options.Count) Console.WriteLine("No option " + opcio + " is on screen");
                 else
                 {
-                    llista.value = int.Parse(arg);
-                    llista.onValueChanged.Invoke(llista.value);
+                    llista.value = opcio;
+                    llista.onValueChanged.Invoke(opcio);
                 }
                 break;
             case "state":
@@ -52,7 +53,7 @@ while (!Host.quit && (linia = Console.ReadLine()) != null)
                 break;
         }
     }
-    catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+    catch (Exception e) when (e is FormatException || e is ArgumentException)
     {
         Console.WriteLine("Bad argument '" + arg + "': " + e.Message);
     }
