@@ -205,9 +205,10 @@ namespace UnityEngine
         // Rigidbodies move by their velocity; every pair of overlapping boxes gets its messages, with no response.
         static void Physics()
         {
-            foreach (Rigidbody2D rb in Active().SelectMany(g => g.components.OfType<Rigidbody2D>()))
+            List<GameObject> actius = Active();
+            foreach (Rigidbody2D rb in actius.SelectMany(g => g.components.OfType<Rigidbody2D>()))
                 rb.transform.position += (Vector3)rb.velocity * Time.deltaTime;
-            List<BoxCollider2D> cols = Active().SelectMany(g => g.components.OfType<BoxCollider2D>()).ToList();
+            List<BoxCollider2D> cols = actius.SelectMany(g => g.components.OfType<BoxCollider2D>()).ToList();
             var ara = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
