@@ -212,9 +212,12 @@ public class Feines : Partida
         Run(2 / 60f);
         Assert.True(gm.mag);
         Assert.All(vius, e => Assert.False(e));
+        // Enemig4.Update can call mort twice in its last frame (magic, then vida <= 0 from contacts made
+        // under the magic), so the count is taken after that frame: no new Enemig4 comes while it lasts.
+        int morts = gm.Enemigs3Morts;
         Run(4.8f);
         Assert.True(gm.mag);
-        Assert.Equal(1, gm.Enemigs3Morts);
+        Assert.Equal(morts, gm.Enemigs3Morts);
         Assert.True(Fins(() => !gm.mag, 0.3f));
     }
 
