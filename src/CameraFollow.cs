@@ -17,7 +17,7 @@ public class CameraFollow : MonoBehaviour
             // Calcular la posición objetivo de la cámara
             Vector3 desiredPosition = target.position + offset;
             // Suavizar el movimiento de la cámara
-            Vector3 smoothedPosition = Vector3.Lerp(transform.position, desiredPosition, smoothSpeed * Time.deltaTime);
+            Vector3 smoothedPosition = Vector3.Lerp(transform.position, desiredPosition, smoothSpeed);
             // Aplicar la nueva posición
             transform.position = smoothedPosition;
         }

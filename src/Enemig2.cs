@@ -61,7 +61,7 @@ public class Enemig2 : MonoBehaviour
             mort();
         }
         //MORT NORMAL
-        if (vida <= 0)
+        else if (vida <= 0)
         {
             mort();
         }
@@ -70,7 +70,7 @@ public class Enemig2 : MonoBehaviour
     void OnTriggerStay2D(Collider2D collision)
     {
         //MORT POR DISPARO
-        if (collision.gameObject.tag == "Bala" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "Bala")
         {
             gamemanager.BalaVida();
             if (gamemanager.balaMorir == true)
@@ -81,7 +81,7 @@ public class Enemig2 : MonoBehaviour
             vida -= gamemanager.DañoBala;
         }
         //MORT POR HACHA
-        if (collision.gameObject.tag == "azada" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "azada")
         {
             vida -= gamemanager.DañoHacha;
             gamemanager.AzadaVida();

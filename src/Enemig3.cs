@@ -48,7 +48,7 @@ public class Enemig3 : MonoBehaviour
             disparIncrementat = true;
         }
         //GESTIONAR MORT
-        if (vida <= 0)
+        if (vida <= 0 && !gamemanager.mag)
         {
             mort();
         }
@@ -70,7 +70,7 @@ public class Enemig3 : MonoBehaviour
     void OnTriggerStay2D(Collider2D collision)
     {
         //GESTIONAR MORT POR DISPARO
-        if (collision.gameObject.tag == "Bala" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "Bala")
         {
 
             gamemanager.BalaVida();
@@ -82,7 +82,7 @@ public class Enemig3 : MonoBehaviour
             vida -= gamemanager.DañoBala;
         }
         //GESTIONAR MORT POR HACHA
-        if (collision.gameObject.tag == "azada" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "azada")
         {
             vida -= gamemanager.DañoHacha;
             gamemanager.AzadaVida();

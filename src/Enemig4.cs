@@ -53,7 +53,7 @@ public class Enemig4 : MonoBehaviour
             disparIncrementat = true;
         }
         //GESTIONAR MORT
-        if (vida <= 0)
+        if (vida <= 0 && !gamemanager.mag)
         {
             mort();
         }
@@ -81,7 +81,7 @@ public class Enemig4 : MonoBehaviour
     void OnTriggerStay2D(Collider2D collision)
     {
         //GESTIONAR MORT POR DISPARO
-        if (collision.gameObject.tag == "Bala" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "Bala")
         {
             gamemanager.BalaVida();
             if (gamemanager.balaMorir == true)
@@ -92,7 +92,7 @@ public class Enemig4 : MonoBehaviour
             vida -= gamemanager.DañoBala;
         }
         //GESTIONAR MORT POR HACHA
-        if (collision.gameObject.tag == "azada" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "azada")
         {
             vida -= gamemanager.DañoHacha;
             gamemanager.AzadaVida();

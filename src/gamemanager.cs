@@ -477,7 +477,6 @@ public class gamemanager : MonoBehaviour
                     }
                 }
             }
-            resolucionActual = i;
 
             
         }

@@ -212,8 +212,16 @@ public class Feines : Partida
         Run(2 / 60f);
         Assert.True(gm.mag);
         Assert.All(vius, e => Assert.False(e));
-        // Enemig4.Update can call mort twice in its last frame (magic, then vida <= 0 from contacts made
-        // under the magic), so the count is taken after that frame: no new Enemig4 comes while it lasts.
+        // Enemies that touch the player under the magic use up no bullet or axe hit and don't destroy it.
+        gm.vidasBala = 1;
+        int vidasAzad = gm.vidasAzad;
+        foreach (GameObject prefab in new[] { gm.spawner.enemig2Prefab, gm.spawner.enemig3Prefab, gm.spawner.enemig4Prefab })
+            Posar(prefab, 0f, 0f);
+        Run(1 / 60f);
+        Assert.True(gm.Jugador);
+        Assert.Equal(1, gm.vidasBala);
+        Assert.Equal(vidasAzad, gm.vidasAzad);
+        // No new Enemig4 comes while the magic lasts.
         int morts = gm.Enemigs3Morts;
         Run(4.8f);
         Assert.True(gm.mag);
