@@ -38,9 +38,9 @@ public class Hacada : MonoBehaviour
             // A one-time request: the flag is cleared first, and the axe jumps to alturaEncima
             // above the player.
             gamemanager.TpAzada = false;
-            Vector3 younposition = jugador.transform.position;
+            Vector3 posicionJugador = jugador.transform.position;
             // Calcular la posición justo encima del jugador
-            transform.position = new Vector3(younposition.x, younposition.y + alturaEncima, younposition.z);
+            transform.position = new Vector3(posicionJugador.x, posicionJugador.y + alturaEncima, posicionJugador.z);
 
         }
 
