@@ -18,7 +18,7 @@ public class Enemig3 : MonoBehaviour
     public GameObject explosio;
     public Jugador jugador;
 
-    private bool disparIncrementat = false;
+    private bool velocidadIncrementada = false;
     // Start is called before the first frame update
     void Start()
     {
@@ -42,10 +42,10 @@ public class Enemig3 : MonoBehaviour
             mort();
         }
         //GESTIONAR VELOCITAT
-        if (gamemanager.Enemigs3Morts >= 30 && !disparIncrementat)
+        if (gamemanager.Enemigs3Morts >= 30 && !velocidadIncrementada)
         {
             velocitatEnemic += 0.2f; //A partir de 30 enemics es mou mes rapid
-            disparIncrementat = true;
+            velocidadIncrementada = true;
         }
         //GESTIONAR MORT
         if (vida <= 0 && !gamemanager.mag)

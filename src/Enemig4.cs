@@ -15,7 +15,7 @@ public class Enemig4 : MonoBehaviour
     public float vidaMaxima;
     public GameObject Jugador;
     public GameObject Exp;
-    private bool disparIncrementat = false;
+    private bool velocidadIncrementada = false;
     public Spawner spawner;
     public GameObject explosio;
     public GameObject barraVidaPrefab;
@@ -47,10 +47,10 @@ public class Enemig4 : MonoBehaviour
         //ACTIVAR MAGIA
         Magic.SetActive(true);
         // The threshold reads Enemigs3Morts, the same counter this enemy's own deaths add to.
-        if (gamemanager.Enemigs3Morts >= 30 && !disparIncrementat) //A partir de 30 enemigos se mueve mas rapido
+        if (gamemanager.Enemigs3Morts >= 30 && !velocidadIncrementada) //A partir de 30 enemigos se mueve mas rapido
         {
             velocitatEnemic += 0.4f;
-            disparIncrementat = true;
+            velocidadIncrementada = true;
         }
         //GESTIONAR MORT
         if (vida <= 0 && !gamemanager.mag)
