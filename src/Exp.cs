@@ -34,7 +34,6 @@ public class Exp : MonoBehaviour
         // throw once the player is gone.
         if (GameObject.FindGameObjectWithTag("Player"))
         {
-            bool estaCerca = Vector3.Distance(transform.position, Jugador.transform.position) <= distanciaMaxima;
             Vector3 direccion = (Jugador.transform.position - transform.position).normalized;
             if (gamemanager.mag == true)
             {
