@@ -188,7 +188,7 @@ public class gamemanager : MonoBehaviour
         if (Enemigs1Morts == donarVidaSumar)
         {
         donarVidaSumar *= 2;
-        donarVida = true; ;
+        donarVida = true;
         }
         //NIVELLS DE DIFICULTAT
         if(nivel == 2 && complet1 == false)
